@@ -34,6 +34,7 @@ public class ManejadorBDSQLite(string Archivo) : ManejadorBD
 	public override DataSet VerVolumenes() => Tabla("SELECT * FROM Vol");
 	public override DataSet VerVolumenesParaPrestar() => Tabla("SELECT * FROM Vol WHERE Nom NOT IN(SELECT Vol FROM Prest)");
 	public override DataSet VerVolumenesConProgPendientes() => Tabla("SELECT DISTINCT Vol FROM Pend");
+
 	public override int InsertarPrograma(string Nom, string Ver, string Cat, string Arch_Nom, string Arch_Path) => Ejecutar("INSERT INTO Prog VALUES($1,$2,$3,$4,$5)", Nom, Ver, Cat, Arch_Nom, Arch_Path);
 	public override int EliminarProgama(string Nom, string Ver) => Ejecutar("DELETE FROM Prog WHERE Nom=$1 AND Ver=$2", Nom, Ver);
 	public override bool EliminarProgramas(string Vol) => Ejecutar("DELETE FROM Prog WHERE (ArchN,ArchP) IN(SELECT Nom,Pat FROM Arch WHERE Vol=$1)", Vol) > 0;
@@ -43,10 +44,12 @@ public class ManejadorBDSQLite(string Archivo) : ManejadorBD
 	public override DataSet BuscarProgramaCategoria(string PrCat) => Tabla("SELECT * FROM Prog WHERE Cat=$1", PrCat);
 	public override bool ExistePrograma(string Nom, string Ver) => VerProgramaArchivoPath(Nom, Ver).Tables[0].Rows.Count > 0;
 	public override DataSet VerCategorias() => Tabla("SELECT DISTINCT Cat FROM Prog");
+
 	public override int InsertarProgPendiente(string Nom, string Path, string Vol, string PrNom, string PrVer) => Ejecutar("INSERT INTO Pend VALUES($1,$2,$3,$4,$5)", Nom, Path, Vol, PrNom, PrVer);
 	public override int EliminarProgPendiente(string Nom, string Path) => Ejecutar("DELETE FROM Pend WHERE Nom=$1 AND Pat=$2", Nom, Path);
 	public override bool EliminarProgramasPendientes(string Vol) => Ejecutar("DELETE FROM Pend WHERE Vol=$1", Vol) > 0;
 	public override DataSet VerProgPendientes(string Vol) => Tabla("SELECT * FROM Pend WHERE Vol=$1", Vol);
+
 	public override int InsertarAlbum(string Nom, string Art, string ArchN, string ArchP, string Vol) => Ejecutar("INSERT INTO Alb VALUES($1,$2,$3,$4,$5)", Nom, Art, ArchN, ArchP, Vol);
 	public override int EliminarAlbum(string Nom, string Art) => Ejecutar("DELETE FROM Alb WHERE Nom=$1 AND Art=$2", Nom, Art);
 	public override bool EliminarAlbumes(string Vol) => Ejecutar("DELETE FROM Alb WHERE Vol=$1", Vol) > 0;
@@ -59,10 +62,12 @@ public class ManejadorBDSQLite(string Archivo) : ManejadorBD
 	public override DataSet VerTemas(string Alb, string Art) => BuscarArchivosEn(VerAlbumPath(Alb, Art));
 	public override DataSet VerTemas2(string Alb, string Art) => BuscarArchivosEnPath(VerAlbumPath(Alb, Art));
 	public override DataSet VerArtistas() => Tabla("SELECT DISTINCT Art FROM Alb");
+
 	public override int InsertarPrestamo(string Nom, string Vol, DateTime Fecha) => Ejecutar("INSERT INTO Prest VALUES($1,$2,$3)", Nom, Vol, Fecha);
 	public override bool EliminarPrestamo(string Nom, string Vol) => Ejecutar("DELETE FROM Prest WHERE Nom=$1 AND Vol=$2", Nom, Vol) > 0;
 	public override DataSet VerPrestamos(string Persona) => Tabla("SELECT * FROM Prest WHERE Nom=$1", Persona);
 	public override DataSet VerPersonas() => Tabla("SELECT DISTINCT Nom FROM Prest");
+
 	public override int InsertarArchivo(string Nom, string Tam, string Fech, string Pat, string Vol) => Ejecutar("INSERT INTO Arch VALUES($1,$2,$3,$4,$5)", Nom, Tam, Fech, Pat, Vol);
 	public override bool EliminarArchivo(string Arch, string Pat) => Ejecutar("DELETE FROM Arch WHERE Nom=$1 AND Pat=$2", Arch, Pat) > 0;
 	public override int CambiarNombreArchivo(string NuevoNom, string Nom, string Pat) => Ejecutar("UPDATE Arch SET Nom=$1 WHERE Nom=$2 AND Pat=$3", NuevoNom, Nom, Pat);
